@@ -145,9 +145,10 @@ namespace DropEditor {
                 grdNewNpc.Visibility = Visibility.Hidden;
                 updateUseList();
 
-                if (data.rareDropTableAccess) {
-                    chbRareDropTable.IsChecked = true;
-                }
+                // The box's Checked/Unchecked handlers save, so this table's rare chance is shown
+                // before the box changes.
+                txtRareChance.Text = "" + data.rareDropTableChance;
+                chbRareDropTable.IsChecked = data.rareDropTableAccess;
 
                 stkDrops.Children.Clear();
                 foreach(com.impl.NpcDrop drop in data.getDrops()) {
@@ -158,8 +159,6 @@ namespace DropEditor {
                 txtUncommonChances.Text  = ""+data.dropChances[DropType.UNCOMMON];
                 txtRareChances.Text      = ""+data.dropChances[DropType.RARE];
                 txtVeryRareChances.Text = "" + data.dropChances[DropType.VERY_RARE];
-
-                txtRareChance.Text = "" + data.rareDropTableChance;
             }
         }
 
@@ -232,11 +231,7 @@ namespace DropEditor {
                     data.rareDropTableChance = float.Parse(txtRareChance.Text);
                 } catch {
                 }
-                // The checkbox only ever sets access to true here. An unchecked box leaves the
-                // stored value as it was.
-                if (chbRareDropTable.IsChecked == true) {
-                    data.rareDropTableAccess = true;
-                }
+                data.rareDropTableAccess = chbRareDropTable.IsChecked == true;
             }
 
             data.dropChances = new Dictionary<DropType, float>() {
@@ -332,8 +327,13 @@ namespace DropEditor {
                 }
             } else {
             int id;
-            if (Int32.TryParse(ids, out id))
-                data.addNpc(id);
+            if (Int32.TryParse(ids, out id)) {
+                try {
+                    data.addNpc(id);
+                } catch (Exception ex) {
+                    MessageBox.Show(ex.Message);
+                }
+            }
             }
                 updateUseList();
         }

@@ -39,6 +39,21 @@ namespace DropEditor.Tests
             });
 
             Assert.Equal(7, Assert.Single(data.generateDropList()).id);
+
+            // A hit on a rare table that rolls nothing adds nothing.
+            NpcDropSystem.get().rareDropTable = new RareDropTable(new List<NpcDrop>(), commonOnly());
+            Assert.Empty(data.generateDropList());
+        }
+
+        [Fact]
+        public void amountsRunFromMinimumToMaximumBothIncluded()
+        {
+            NpcDrop drop = new NpcDrop(995, 1, 2, DropType.COMMON, 0);
+            HashSet<int> amounts = new HashSet<int>();
+            for (int i = 0; i < 200; i++)
+                amounts.Add(drop.getRandomAmount().amount);
+
+            Assert.Equal(new HashSet<int>() { 1, 2 }, amounts);
         }
 
         [Fact]

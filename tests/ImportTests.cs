@@ -1,6 +1,7 @@
 using DropEditor.com;
 using DropEditor.com.impl;
 using DropEditor.com.rswikia;
+using System;
 using Xunit;
 
 namespace DropEditor.Tests
@@ -18,6 +19,9 @@ namespace DropEditor.Tests
             Assert.Equal(2, drop.minimumAmount);
             Assert.Equal(5, drop.maximumAmount);
             Assert.Equal(DropType.VERY_RARE, drop.dropType);
+
+            // An unknown name is refused, so the import skips it.
+            Assert.Throws<Exception>(() => new RsWikiaItem("No such item", new[] { 1, 1 }, "Common").convertToNpcDrop());
         }
     }
 }

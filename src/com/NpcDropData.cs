@@ -120,8 +120,10 @@ namespace DropEditor.com
 			{
 				if (PercentageRoll.roll(this.rareDropTableChance))
 				{
-					// Adds null when the rare table rolls nothing.
-					drop.Add(NpcDropSystem.get().rareDropTable.generateDropList());
+					// The rare table may roll nothing, and then nothing is added.
+					Item rare = NpcDropSystem.get().rareDropTable.generateDropList();
+					if (rare != null)
+						drop.Add(rare);
 					accessed = true;
 				}
 			}

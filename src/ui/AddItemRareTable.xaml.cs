@@ -106,8 +106,7 @@ namespace DropEditor.ui
             }
             Console.WriteLine("SAVINNG DATA FOR: ");
             owner.updateDropList();
-            // Rare tables are saved through the same drop system call as regular drops.
-            NpcDropSystem.get().saveDrops();
+            NpcDropSystem.get().saveRareDrops();
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)

@@ -28,14 +28,14 @@ namespace DropEditorSytelor.ui
             {
                 try
                 {
-                    // An unknown item name returns null, and the foreach then throws, so the catch
-                    // skips that line too.
+                    // An unknown item name gives item 0, or 1 when noted, and such drops are
+                    // skipped below.
                     List<NpcDrop> drops = convertToNpcDrop(txtInput.GetLineText(i));
                     
                     
                     foreach(NpcDrop drop in drops)
                     {
-                        if (drop == null && drop.item == 0 && drop.item == 1)
+                        if (drop == null || drop.item == 0 || drop.item == 1)
                         {
                             continue;
                         }

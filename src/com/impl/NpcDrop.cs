@@ -75,9 +75,9 @@ namespace DropEditor.com.impl
 			}
 			else
 			{
-				// Next excludes its upper bound, so amounts run from min to max-1. For min 5 and
-				// max 10 the result is 5 to 9.
-				int ran = random.Next(this.maximumAmount - this.minimumAmount);
+				// Next excludes its upper bound, so the + 1 lets amounts run from min to max. For
+				// min 5 and max 10 the result is 5 to 10.
+				int ran = random.Next(this.maximumAmount - this.minimumAmount + 1);
 				if (ran < 0)
 					ran = 0;
 				it.setAmount(this.minimumAmount + ran);

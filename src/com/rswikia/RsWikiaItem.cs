@@ -21,11 +21,10 @@ namespace DropEditor.com.rswikia
 
         public NpcDrop convertToNpcDrop()
         {
-            // getIdForName returns 0 when the name is not found, so an unknown name produces item
-            // 0.
+            // getIdForName returns 0 when the name is not found.
             int id = ItemDefinition.getIdForName(name);
 
-            if(id == -1)
+            if(id == 0)
                 throw new Exception("Cannot find item sorry");
 
             NpcDrop drop = new NpcDrop(0, 0, 0, DropType.COMMON, 0);
