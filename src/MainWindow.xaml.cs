@@ -219,27 +219,32 @@ namespace DropEditor {
 
         public void saveNpc() {
             if (data != null) {
+                // Tier chances that don't parse are refused with a message, and nothing changes.
+                if (!float.TryParse(txtCommonChances.Text, out _) || !float.TryParse(txtUncommonChances.Text, out _)
+                    || !float.TryParse(txtRareChances.Text, out _) || !float.TryParse(txtVeryRareChances.Text, out _)) {
+                    MessageBox.Show("The chances must be numbers");
+                    return;
+                }
                 data.dropChances = new Dictionary<DropType, float>() {
                     {DropType.COMMON, float.Parse(txtCommonChances.Text) },
                     {DropType.UNCOMMON, float.Parse(txtUncommonChances.Text) },
                     {DropType.RARE,  float.Parse(txtRareChances.Text) },
                     {DropType.VERY_RARE, float.Parse(txtVeryRareChances.Text) }
                 };
-                // A rare-table chance that doesn't parse keeps the previous value. The four tier
-                // chances above are not guarded, so bad text there throws.
+                // A rare-table chance that doesn't parse keeps the previous value.
                 try {
                     data.rareDropTableChance = float.Parse(txtRareChance.Text);
                 } catch {
                 }
                 data.rareDropTableAccess = chbRareDropTable.IsChecked == true;
-            }
 
-            data.dropChances = new Dictionary<DropType, float>() {
-                {DropType.COMMON, float.Parse(txtCommonChances.Text) },
-                {DropType.UNCOMMON, float.Parse(txtUncommonChances.Text) },
-                {DropType.RARE,  float.Parse(txtRareChances.Text) },
-                {DropType.VERY_RARE, float.Parse(txtVeryRareChances.Text) }
-            };
+                data.dropChances = new Dictionary<DropType, float>() {
+                    {DropType.COMMON, float.Parse(txtCommonChances.Text) },
+                    {DropType.UNCOMMON, float.Parse(txtUncommonChances.Text) },
+                    {DropType.RARE,  float.Parse(txtRareChances.Text) },
+                    {DropType.VERY_RARE, float.Parse(txtVeryRareChances.Text) }
+                };
+            }
 
             NpcDropSystem.get().saveDrops();
         }
@@ -383,7 +388,12 @@ namespace DropEditor {
             // values.
             json = json.Replace("?", "1");
             List<com.rswikia.RsWikiaItem> drops = new List<com.rswikia.RsWikiaItem>();
-            drops = JsonConvert.DeserializeObject<List<com.rswikia.RsWikiaItem>>(json);
+            try {
+                drops = JsonConvert.DeserializeObject<List<com.rswikia.RsWikiaItem>>(json);
+            } catch (JsonException ex) {
+                MessageBox.Show("The pasted text is not valid json: " + ex.Message);
+                return;
+            }
 
             foreach (var item in drops)
             {

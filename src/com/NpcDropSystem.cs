@@ -59,7 +59,7 @@ namespace DropEditor.com
 		}
 
 		/// <summary>
-		/// Any write error is swallowed, so a failed save gives no message.
+		/// A write error is shown in a message, so a failed save is not taken for a saved one.
 		/// </summary>
 		public void saveDrops()
         {
@@ -68,8 +68,9 @@ namespace DropEditor.com
 				var file = new StreamWriter(FILE);
 				file.Write(toJson());
 				file.Close();
-			} catch
+			} catch (Exception e)
             {
+				showError("The drops could not be saved: " + e.Message);
             }
 
 		}
@@ -82,9 +83,18 @@ namespace DropEditor.com
 				file.Write(toJsonRare());
 				file.Close();
 			}
-			catch
+			catch (Exception e)
 			{
+				showError("The rare drop table could not be saved: " + e.Message);
 			}
+		}
+
+		/// <summary>
+		/// Kept in its own method, so the saves also run where WPF can't load (the tests on Linux).
+		/// </summary>
+		private static void showError(String message)
+		{
+			System.Windows.MessageBox.Show(message);
 		}
 
 		public NpcDropData getDataFor(int npcId)
@@ -101,7 +111,8 @@ namespace DropEditor.com
         }
 
 		/// <summary>
-		/// A missing or unreadable file is ignored and the current data stays loaded.
+		/// A missing file is ignored and the current data stays loaded. Any other read or parse
+		/// error is thrown, so a later save can't overwrite the file with the current data.
 		/// </summary>
 		public void loadDrops()
 		{
@@ -112,7 +123,7 @@ namespace DropEditor.com
 				file.Close();
 				fromJson(json);
 			}
-			catch
+			catch (FileNotFoundException)
 			{
 			}
 		}
@@ -126,7 +137,7 @@ namespace DropEditor.com
 				file.Close();
 				fromJsonRare(json);
 			}
-			catch
+			catch (FileNotFoundException)
 			{
 			}
 		}

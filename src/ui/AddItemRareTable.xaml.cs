@@ -92,10 +92,16 @@ namespace DropEditor.ui
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
+            // Text that doesn't parse is refused with a message, and nothing is added.
+            if (!Int32.TryParse(txtItemId.Text, out _) || !Int32.TryParse(txtMinimum.Text, out _) || !Int32.TryParse(txtMaximum.Text, out _)
+                || (cmbRarity.SelectedIndex == 5 && !float.TryParse(txtChance.Text, out _)))
+            {
+                MessageBox.Show("The item and amounts must be whole numbers, and the chance a number");
+                return;
+            }
             if (cmbRarity.SelectedIndex == 5)
             {
-                // A SPECIAL drop needs a parsable chance; a blank chance box throws and nothing is
-                // added.
+                // A SPECIAL drop keeps the typed chance.
                 NpcDrop drop = new NpcDrop(Int32.Parse(txtItemId.Text), Int32.Parse(txtMinimum.Text), Int32.Parse(txtMaximum.Text), DropType.SPECIAL, float.Parse(txtChance.Text));
                 data.possibleDrops.Add(drop);
             }

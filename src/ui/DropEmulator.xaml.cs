@@ -33,9 +33,14 @@ namespace DropEditor.ui
 
         private void btnStart_Click(object sender, RoutedEventArgs e)
         {
+            // A kill count that isn't a whole number is refused with a message.
+            if (!Int32.TryParse(txtMinimum.Text, out _))
+            {
+                MessageBox.Show("The number of kills must be a whole number");
+                return;
+            }
             stkItems.Children.Clear();
-            // The kill count is reparsed on every iteration; a non-numeric value throws before any
-            // kill is rolled.
+            // The kill count is reparsed on every iteration.
             for(int i = 0; i < Int32.Parse(txtMinimum.Text); i++)
             {
                 container.addList(data.generateDropList());

@@ -95,11 +95,18 @@ namespace DropEditor.ui
             Console.WriteLine("UPDATE: " + drop.getItem());
             ItemDefinition def = ItemDefinition.forId(drop.getItem());
             InitializeComponent();
-            // Throws if the sprite file is missing, which aborts constructing the row.
-            Uri imageUri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + def.id + ".png");
-            BitmapImage image = new BitmapImage(imageUri);
-            imgImage.Source = image;
-            lblName.Text = def.name;
+            // A missing sprite file leaves the image empty, and an item without a definition shows
+            // no name, so the row is still built.
+            try
+            {
+                Uri imageUri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + drop.getItem() + ".png");
+                BitmapImage image = new BitmapImage(imageUri);
+                imgImage.Source = image;
+            }
+            catch
+            {
+            }
+            lblName.Text = def?.name;
             lblMin.Text = string.Format("{0:n0}", drop.minimumAmount);
             lblMax.Text = string.Format("{0:n0}", drop.maximumAmount);
             setRarity();
@@ -164,16 +171,18 @@ namespace DropEditor.ui
             this.Height = uneditedHeight;
         }
 
-        /// <summary>
-        /// Fields are assigned one by one; a parse failure partway leaves the drop partly changed
-        /// and unsaved.
-        /// </summary>
         private void btnConfirm_Click(object sender, RoutedEventArgs e)
         {
+            // Text that doesn't parse is refused with a message before any field of the drop
+            // changes.
+            if (!Int32.TryParse(txtItem.Text, out _) || !Int32.TryParse(txtMin.Text, out _) || !Int32.TryParse(txtMax.Text, out _)
+                || (cmbRarity.SelectedIndex == 5 && !float.TryParse(txtChance.Text, out _)))
+            {
+                MessageBox.Show("The item and amounts must be whole numbers, and the chance a number");
+                return;
+            }
             if(cmbRarity.SelectedIndex == 5)
             {
-                // Chance is parsed first so a bad value throws before any field of the drop
-                // changes.
                 float chance = float.Parse(txtChance.Text);
                 drop.dropType = VALUES[cmbRarity.SelectedIndex];
                 drop.chance = chance;

@@ -66,12 +66,18 @@ namespace DropEditor.ui
         {
             ItemDefinition definition = ItemDefinition.forId(drop.getItem());
             InitializeComponent();
-            // The sprite path is built from the item id, so a missing PNG surfaces when the image
-            // loads, not here.
-            Uri uri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + definition.id + ".png");
-            BitmapImage image = new BitmapImage(uri);
-            imgImage.Source = image;
-            lblName.Text = definition.name;
+            // A missing sprite file leaves the image empty, and an item without a definition shows
+            // no name, so the row is still built.
+            try
+            {
+                Uri uri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + drop.getItem() + ".png");
+                BitmapImage image = new BitmapImage(uri);
+                imgImage.Source = image;
+            }
+            catch
+            {
+            }
+            lblName.Text = definition?.name;
             // The n0 format adds group separators, so 1500 shows as "1,500".
             lblMin.Text = String.Format("{0:n0}", drop.minimumAmount);
             lblMax.Text = String.Format("{0:n0}", drop.maximumAmount);
@@ -173,10 +179,16 @@ namespace DropEditor.ui
         /// </summary>
         private void btnConfirm_Click(object sender, RoutedEventArgs e)
         {
+            // Text that doesn't parse is refused with a message before any field of the drop
+            // changes.
+            if (!Int32.TryParse(txtItem.Text, out _) || !Int32.TryParse(txtMin.Text, out _) || !Int32.TryParse(txtMax.Text, out _)
+                || (cmbRarity.SelectedIndex == 5 && !float.TryParse(txtChance.Text, out _)))
+            {
+                MessageBox.Show("The item and amounts must be whole numbers, and the chance a number");
+                return;
+            }
             if(cmbRarity.SelectedIndex == 5)
             {
-                // Parse errors from any box throw before the drop is saved; in the Special branch
-                // the chance is parsed before any field changes.
                 float chance = float.Parse(txtChance.Text);
                 drop.dropType = VALUES[cmbRarity.SelectedIndex];
                 drop.chance = chance;

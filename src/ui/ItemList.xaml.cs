@@ -60,7 +60,8 @@ namespace DropEditor.ui
         }
 
         /// <summary>
-        /// Closing only hides the window, so the same instance and its results can be shown again.
+        /// The window is hidden as it closes, so MainWindow.btnOpenItemList_Click finds it hidden
+        /// and opens a new list.
         /// </summary>
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {

@@ -18,12 +18,19 @@ namespace DropEditor.ui
         {
             InitializeComponent();
             this.item = item;
-            Uri uri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + item.id + ".png");
-            BitmapImage image = new BitmapImage(uri);
-            imgImage.Source = image;
+            // A missing sprite file leaves the image empty, and the loot is still shown.
+            try
+            {
+                Uri uri = new Uri(AppDomain.CurrentDomain.BaseDirectory + "\\sprites\\" + item.id + ".png");
+                BitmapImage image = new BitmapImage(uri);
+                imgImage.Source = image;
+            }
+            catch
+            {
+            }
             lblAmount.Text = format(item.amount);
             // The tooltip puts id, name and price together, such as "995 : name : 1,000gp".
-            imgImage.ToolTip = item.id + " : " + ItemDefinition.forId(item.id).name + " : " + PriceDefinition.getPriceFor(item.id).ToString("N0") + "gp";
+            imgImage.ToolTip = item.id + " : " + ItemDefinition.forId(item.id)?.name + " : " + PriceDefinition.getPriceFor(item.id).ToString("N0") + "gp";
             lblAmount.ToolTip = String.Format("{0:n}",item.amount);
             lblAmount.Foreground = getBrushFor(item.amount);
         }

@@ -52,11 +52,16 @@ namespace DropEditor.ui
         }
 
         /// <summary>
-        /// Parses all four boxes before saving; text that is not a number throws at the first bad
-        /// box, and no save happens.
+        /// Text that is not a number in any box is refused with a message, and nothing changes.
         /// </summary>
         private void btnUpdate_Click(object sender, RoutedEventArgs e)
         {
+            if (!float.TryParse(txtCommonChances.Text, out _) || !float.TryParse(txtUncommonChances.Text, out _)
+                || !float.TryParse(txtRareChances.Text, out _) || !float.TryParse(txtVeryRareChances.Text, out _))
+            {
+                MessageBox.Show("The chances must be numbers");
+                return;
+            }
             rareDrop.dropChances[DropType.COMMON] = float.Parse(txtCommonChances.Text);
             rareDrop.dropChances[DropType.UNCOMMON] = float.Parse(txtUncommonChances.Text);
             rareDrop.dropChances[DropType.RARE] = float.Parse(txtRareChances.Text);
