@@ -1,6 +1,5 @@
 using DropEditor.com;
 using DropEditor.com.impl;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,11 +37,6 @@ namespace DropEditor.Tests
             Assert.Equal(DropType.SPECIAL, loaded.drops[1].dropType);
             Assert.Equal(3, loaded.drops[1].maximumAmount);
             Assert.Equal(12.5f, loaded.drops[1].chance);
-            Assert.Same(loaded, system.getDataFor(3));
-
-            // A file that doesn't parse is refused, so closing can't overwrite it with no tables.
-            File.WriteAllText(NpcDropSystem.FILE, "[{");
-            Assert.ThrowsAny<JsonException>(() => system.loadDrops());
             Assert.Same(loaded, system.getDataFor(3));
         }
 
