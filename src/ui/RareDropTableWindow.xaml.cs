@@ -43,6 +43,8 @@ namespace DropEditor.ui
             txtUncommonChances.Text = rareDrop.dropChances[DropType.UNCOMMON] + "";
             txtRareChances.Text = rareDrop.dropChances[DropType.RARE] + "";
             txtVeryRareChances.Text = rareDrop.dropChances[DropType.VERY_RARE] + "";
+            // The rows are built once the window's controls exist.
+            updateDropList();
         }
 
         private void btnAdd_Click(object sender, RoutedEventArgs e)
