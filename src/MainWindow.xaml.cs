@@ -11,7 +11,7 @@ namespace DropEditor {
 
     public partial class MainWindow : Window {
 
-        private NpcDropSystem d = NpcDropSystem.get();
+        private NpcDropSystem dropSystem = NpcDropSystem.get();
 
         private ui.ItemList list;
         /// <summary>
@@ -59,8 +59,8 @@ namespace DropEditor {
             NpcDefinitions.load();
             ItemDefinition.load();
             DropEditorSytelor.com.PriceDefinition.load();
-            d.loadDrops();
-            d.loadRareDropTable();
+            dropSystem.loadDrops();
+            dropSystem.loadRareDropTable();
 
             scrollSearch.Visibility = Visibility.Hidden;
 
@@ -85,8 +85,8 @@ namespace DropEditor {
                 addItem.Close();
             if (list != null)
                 list.Close();
-            d.saveDrops();
-            d.saveRareDrops();
+            dropSystem.saveDrops();
+            dropSystem.saveRareDrops();
         }
 
         private void txtSearchNpcs_TextChanged(object sender, TextChangedEventArgs e) {
@@ -349,24 +349,24 @@ namespace DropEditor {
         }
 
         private void btnCreateNewDrop_Copy_Click(object sender, RoutedEventArgs e) {
-            String idsT = Microsoft.VisualBasic.Interaction.InputBox("Enter the npc's id to use their drop table", "Use existing drop table", "", -1, -1);
+            String idText = Microsoft.VisualBasic.Interaction.InputBox("Enter the npc's id to use their drop table", "Use existing drop table", "", -1, -1);
             int id;
             // A local data is declared here, so the field keeps the old table until loadNpc
             // reassigns it to the shared one.
-            NpcDropData data = Int32.TryParse(idsT, out id) ? NpcDropSystem.get().getDataFor(id) : null;
+            NpcDropData data = Int32.TryParse(idText, out id) ? NpcDropSystem.get().getDataFor(id) : null;
             if (data != null) {
                 // Adding the selected npc makes it share the same NpcDropData object, so later
                 // edits apply to every npc listed on it.
                 data.addNpc(selectedNpc);
                 loadNpc(selectedNpc);
             } else {
-               MessageBox.Show("The npc " + idsT + " currently doesn't exist. try again");
+               MessageBox.Show("The npc " + idText + " currently doesn't exist. try again");
             }
         }
 
         private void button_Click(object sender, RoutedEventArgs e) {
             // The window is handed the same rare table object that saveRareDrops writes on close.
-            dropTable = new RareDropTableWindow(d.rareDropTable);
+            dropTable = new RareDropTableWindow(dropSystem.rareDropTable);
             dropTable.Show();
         }
 
@@ -413,8 +413,8 @@ namespace DropEditor {
         }
 
         private void btnTableDropData_Click(object sender, RoutedEventArgs e) {
-            DropEditorSytelor.ui.TableData emulation = new DropEditorSytelor.ui.TableData(this, data);
-            emulation.Show();
+            DropEditorSytelor.ui.TableData tableData = new DropEditorSytelor.ui.TableData(this, data);
+            tableData.Show();
         }
 
         private void grdSelectedNpc_Loaded(object sender, RoutedEventArgs e) {

@@ -20,12 +20,12 @@ namespace DropEditor.com
 
 		public void add(Item item)
 		{
-			foreach (Item I in items)
+			foreach (Item held in items)
 			{
-				if (I.id == item.id)
+				if (held.id == item.id)
 				{
 					// Changes the held instance, so the entry passed in is left out of the list.
-					I.amount += item.amount;
+					held.amount += item.amount;
 					return;
 				}
 			}

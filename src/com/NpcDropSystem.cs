@@ -149,31 +149,29 @@ namespace DropEditor.com
 		public void fromJson(String json)
 		{
 
-			String nw = json;
 			foreach (var replacement in NpcDropSystem.replacements)
 			{
 				// The replacement only matches the exact text "\"dropType\": \"NAME\"", with one
 				// space after the colon.
-				Console.WriteLine(nw.Contains(replacement.Value));
+				Console.WriteLine(json.Contains(replacement.Value));
 				Console.WriteLine("Attempting to replace: " + replacement.Value + " with " + replacement.Key);
-				nw = nw.Replace(replacement.Value, replacement.Key);
+				json = json.Replace(replacement.Value, replacement.Key);
 			}
 
-			npcDropData = (JsonConvert.DeserializeObject<List<NpcDropData>>(nw));
+			npcDropData = (JsonConvert.DeserializeObject<List<NpcDropData>>(json));
 		}
 
 		public void fromJsonRare(String json)
 		{
 
-			String nw = json;
 			foreach (var replacement in NpcDropSystem.replacements)
 			{
-				Console.WriteLine(nw.Contains(replacement.Value));
+				Console.WriteLine(json.Contains(replacement.Value));
 				Console.WriteLine("Attempting to replace: " + replacement.Value + " with " + replacement.Key);
-				nw = nw.Replace(replacement.Value, replacement.Key);
+				json = json.Replace(replacement.Value, replacement.Key);
 			}
 
-			rareDropTable = (JsonConvert.DeserializeObject<RareDropTable>(nw));
+			rareDropTable = (JsonConvert.DeserializeObject<RareDropTable>(json));
 		}
 
 		public string toJson()
@@ -181,29 +179,29 @@ namespace DropEditor.com
 
 			// Json.NET writes the enum as "\"dropType\":N" with no space, which is the key text
 			// this loop replaces.
-			String nw = JsonConvert.SerializeObject(this.npcDropData);
+			String json = JsonConvert.SerializeObject(this.npcDropData);
 			foreach (var replacement in NpcDropSystem.replacements)
 			{
-				Console.WriteLine(nw.Contains(replacement.Key));
+				Console.WriteLine(json.Contains(replacement.Key));
 				Console.WriteLine("Attempting to replace: " + replacement.Key + " with " + replacement.Value);
-				nw = nw.Replace(replacement.Key, replacement.Value);
+				json = json.Replace(replacement.Key, replacement.Value);
 			}
 
-			return nw;
+			return json;
 		}
 
 		public string toJsonRare()
 		{
 
-			String nw = JsonConvert.SerializeObject(this.rareDropTable);
+			String json = JsonConvert.SerializeObject(this.rareDropTable);
 			foreach (var replacement in NpcDropSystem.replacements)
 			{
-				Console.WriteLine(nw.Contains(replacement.Key));
+				Console.WriteLine(json.Contains(replacement.Key));
 				Console.WriteLine("Attempting to replace: " + replacement.Key + " with " + replacement.Value);
-				nw = nw.Replace(replacement.Key, replacement.Value);
+				json = json.Replace(replacement.Key, replacement.Value);
 			}
 
-			return nw;
+			return json;
 		}
 
 		/// <summary>

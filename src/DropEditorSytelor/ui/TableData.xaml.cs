@@ -161,10 +161,10 @@ namespace DropEditorSytelor.ui
             // SPECIAL, and it matches no rarity name above.
             if(typeString.Contains("("))
             {
-                String[] parts1 = typeString.Split('(');
-                String[] parts2 = parts1[1].Replace(")", "").Split('/');
+                String[] oddsParts = typeString.Split('(');
+                String[] fraction = oddsParts[1].Replace(")", "").Split('/');
 
-                chance = (float.Parse(parts2[0]) / int.Parse(parts2[1].Replace(",", "")) * 100);
+                chance = (float.Parse(fraction[0]) / int.Parse(fraction[1].Replace(",", "")) * 100);
 
                 type = DropType.SPECIAL;
             }
