@@ -69,8 +69,7 @@ namespace DropEditor {
             foreach (NpcDefinitions def in NpcDefinitions.getDefs()) {
                 if (def == null)
                     continue;
-                if (def is NpcDefinitions)
-                    fullList.Add(new NpcControl(def, this));
+                fullList.Add(new NpcControl(def, this));
             }
             fullNpcList();
             lblAmountLoaded.Text = "Loaded " + stkNpcs.Children.Count + " NPC's";
@@ -131,10 +130,10 @@ namespace DropEditor {
                     // Tables stored without chances get the same defaults as a new table, so the
                     // dictionary lookups below always find all four keys.
                     data.dropChances = new Dictionary<DropType, float>() {
-                        {DropType.COMMON, float.Parse("100") },
-                        {DropType.UNCOMMON,float.Parse("20") },
-                        {DropType.RARE,    float.Parse("5")  },
-                        {DropType.VERY_RARE,float.Parse("1") }
+                        {DropType.COMMON, 100F },
+                        {DropType.UNCOMMON,20F },
+                        {DropType.RARE,    5F  },
+                        {DropType.VERY_RARE,1F }
                     };
                 }
                 txtCommonChances.Text    = "" + data.dropChances[DropType.COMMON];

@@ -182,7 +182,7 @@ namespace DropEditor.com
 		}
 
 		/**
-		 * What is the &#37; chance to succeed
+		 * What is the % chance to succeed
 		 * @param d The drop type
 		 * @return What the chance is for this type of drop
 		 */

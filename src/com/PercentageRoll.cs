@@ -16,9 +16,7 @@ namespace DropEditor.com
 			if (percentage > 100 || percentage < 0)
 				throw new Exception("Value must be between 0 and 100");
 
-			// The random double is formatted as text and parsed back; this uses the current
-			// culture for both steps.
-			return percentage >= float.Parse("" + (RANDOM.NextDouble() * 100));
+			return percentage >= (float) (RANDOM.NextDouble() * 100);
 		}
     }
 }

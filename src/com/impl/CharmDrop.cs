@@ -6,9 +6,9 @@ namespace DropEditor.com.impl
 	public class CharmDrop : NpcDrop
 	{
 		/// <summary>
-		/// An enum's GetHashCode returns its underlying value, so GOLD gives id 12158.
+		/// The charm's enum value is its item id, so GOLD gives id 12158.
 		/// </summary>
-		public CharmDrop(Charms ch, int min, int max, float chance) : base(ch.GetHashCode(), min, max, DropType.SPECIAL, chance)
+		public CharmDrop(Charms ch, int min, int max, float chance) : base((int) ch, min, max, DropType.SPECIAL, chance)
 		{
 
 		}

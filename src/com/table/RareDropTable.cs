@@ -74,7 +74,7 @@ namespace DropEditor.com.table
 				if (contains(DropType.RARE))
 				{
 					if (PercentageRoll.roll(getChanceFor(DropType.RARE)))
-						return it = getRandomFor(DropType.RARE);
+						return getRandomFor(DropType.RARE);
 				}
 			}
 			if (it == null)
@@ -82,7 +82,7 @@ namespace DropEditor.com.table
 				if (contains(DropType.UNCOMMON))
 				{
 					if (PercentageRoll.roll(getChanceFor(DropType.UNCOMMON)))
-						return it = getRandomFor(DropType.UNCOMMON);
+						return getRandomFor(DropType.UNCOMMON);
 				}
 			}
 			if (it == null)
@@ -90,7 +90,7 @@ namespace DropEditor.com.table
 				if (contains(DropType.COMMON))
 				{
 					if (PercentageRoll.roll(getChanceFor(DropType.COMMON)))
-						return it = getRandomFor(DropType.COMMON);
+						return getRandomFor(DropType.COMMON);
 				}
 			}
 			return it;
@@ -107,7 +107,7 @@ namespace DropEditor.com.table
 		}
 
 		/**
-		 * What is the &#37; chance to succeed
+		 * What is the % chance to succeed
 		 * @param d The drop type
 		 * @return What the chance is for this type of drop
 		 */
