@@ -236,13 +236,6 @@ namespace DropEditor {
                 } catch {
                 }
                 data.rareDropTableAccess = chbRareDropTable.IsChecked == true;
-
-                data.dropChances = new Dictionary<DropType, float>() {
-                    {DropType.COMMON, float.Parse(txtCommonChances.Text) },
-                    {DropType.UNCOMMON, float.Parse(txtUncommonChances.Text) },
-                    {DropType.RARE,  float.Parse(txtRareChances.Text) },
-                    {DropType.VERY_RARE, float.Parse(txtVeryRareChances.Text) }
-                };
             }
 
             NpcDropSystem.get().saveDrops();
